@@ -113,6 +113,7 @@ public class AIHandler : MonoBehaviour
 		}
 		colls = new List<Collider>();
 		updateReason = reasonType.recover;
+		lastRestoredTime = Time.time;
 	}
 	
 	public int initialWaypoint;
@@ -459,9 +460,7 @@ public class AIHandler : MonoBehaviour
 			}
 		}
 		
-		// wantedAng is a fraction of a turn and never exceeds 0.5 in magnitude, so this check
-		// never passes.
-		if(aggressiveDriving && Mathf.Abs(wantedAng) > 114.0f){
+		if(aggressiveDriving && Mathf.Abs(wantedAng) > 114.0f / 360.0f){
 			_doTwizzle = true;
 		}
 		
