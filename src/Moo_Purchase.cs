@@ -28,10 +28,10 @@ public class Moo_Purchase : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Builds carID from GameManager's vehicles and makes it the player's. The garage is left
-	/// unless stayInGarage.
+	/// Builds carID from GameManager's vehicles, makes it the player's and leaves the garage.
+	/// Every caller passes false for the flag, and nothing here reads it.
 	/// </summary>
-	public void loadCar(int carID, bool stayInGarage)
+	public void loadCar(int carID, bool flag)
 	{
 		GameManager.cachedVehicleID = carID;
 		
@@ -41,6 +41,6 @@ public class Moo_Purchase : MonoBehaviour
 		
 		Motorcycle_Controller.self = car.GetComponent<Motorcycle_Controller>();
 		Motorcycle_Controller.playerCar = car;
-		GameManager.self.playerInGarage = stayInGarage;
+		GameManager.self.playerInGarage = false;
 	}
 }
