@@ -198,6 +198,7 @@ public class AITests
 		Transform beacon4 = new GameObject("x_BEACON4").transform;
 		Transform beacon5 = new GameObject("x_BEACON5").transform;
 		Motorcycle_Controller.playerCar = new GameObject("player");
+		ai.NavGPS = ai.gameObject.AddComponent<AIGPSHandler>();
 		ai.doDebug();
 		List<string> log = Scene.Logged(() => ai.SendMessage("FixedUpdate"));
 		ai.StoredPath.corners = new[] { Vector3.zero, new Vector3(3, 0, 10), new Vector3(6, 0, 20) };
@@ -205,6 +206,8 @@ public class AITests
 		Assert.Contains("Log: Update: Reason == init", log);
 		Assert.Equal(new Vector3(3, 0, 10), beacon4.position);
 		Assert.Equal(new Vector3(6, 0, 20), beacon5.position);
+		Assert.True(ai.NavGPS.DrawLines);
+		Assert.Equal(new Vector3(0, 0, 20), ai.NavGPS.Destination);
 	}
 
 	[Fact]
