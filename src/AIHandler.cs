@@ -378,7 +378,7 @@ public class AIHandler : MonoBehaviour
 			} else if(obastacleLeft || obstacleRight){
 				if(obastacleLeft && !obstacleRight){
 					if(_headOn){
-						WantedAngle = -_hardBreakooor;
+						WantedAngle = _hardBreakooor;
 						WantedBrake = _reverseTurnValue;
 					} else {
 						WantedBrake = _reverseTurnValue;
@@ -449,10 +449,10 @@ public class AIHandler : MonoBehaviour
 			}
 		} else {
 			bool reallyTurning = false;
-			if(bikeScript != null && WantedAngle > 0.2f){
+			if(bikeScript != null && Mathf.Abs(WantedAngle) > 0.2f){
 				reallyTurning = true;
 			}
-			if(!aggressiveDriving && WantedAngle > 0.2f){
+			if(!aggressiveDriving && Mathf.Abs(WantedAngle) > 0.2f){
 				reallyTurning = true;
 			}
 			if(reallyTurning){

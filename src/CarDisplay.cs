@@ -226,7 +226,7 @@ public class CarDisplay : MonoBehaviour {
 			
 			carCamOutDist += (carCamTargDist - carCamOutDist) * Time.deltaTime;
 			
-			GarageCamera.self.transform.position = cachedRigidBody.transform.position + dirFromGarageCamToTargetCar.normalized * carCamTargDist;
+			GarageCamera.self.transform.position = cachedRigidBody.transform.position + dirFromGarageCamToTargetCar.normalized * carCamOutDist;
 			GarageCamera.self.transform.position += Vector3.up * cachedController._garageCameraHeight;
 			
 			sSpeedTarg = cachedController._garageSliderSpeed; 

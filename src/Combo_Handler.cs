@@ -122,6 +122,9 @@ public class Combo_Handler : MonoBehaviour
 
 		timeSinceLastStunt = 0;
 		stuntRunning = true;
+		if(!comboRunning) {
+			runningStuntScore = 0;
+		}
 		comboRunning = true;
 		
 		runningStuntScore += 100;
@@ -232,6 +235,7 @@ public class Combo_Handler : MonoBehaviour
 		rightRolls = 0;
 		numBoosts = 0;
 		numHits = 0;
+		numItems = 0;
 		
 		targScore = 0;
 		followScore = 0;

@@ -123,19 +123,22 @@ public class AITests
 		Assert.Equal(flags, seen.Trim());
 	}
 
-	[Fact]
-	public void Brakes_and_turns_for_a_head_on_obstacle_after_the_first_two_seconds()
+	[Theory]
+	[InlineData(0, 0.44f)]
+	[InlineData(-2, 0.44f)]
+	[InlineData(2, -0.44f)]
+	public void Brakes_and_turns_away_from_a_head_on_obstacle_after_the_first_two_seconds(float x, float steer)
 	{
 		AIHandler ai = Vehicle(false, true, new Vector3(0, 0, 100));
 		Motorcycle_Controller.playerCar = new GameObject("player");
-		ai.OnTriggerEnter(Obstacle("AIVehicle", new Vector3(0, 0, 30), 180));
+		ai.OnTriggerEnter(Obstacle("AIVehicle", new Vector3(x, 0, 30), 180));
 		for (int i = 0; i < 110; i++) {
 			ai.transform.position += new Vector3(0, 0, 0.1f);
 			ai.SendMessage("FixedUpdate");
 			if (i == 50) Assert.Equal(0, ai.CarControlScript.brakeInput);
 		}
 		Assert.True(ai.obstacleInFront && ai.thinksHeadOn);
-		Assert.Equal(0.44f, ai.CarControlScript.steerInput, 4);
+		Assert.Equal(steer, ai.CarControlScript.steerInput, 4);
 		Assert.True(ai.CarControlScript.brakeInput > 0);
 	}
 

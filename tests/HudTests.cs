@@ -43,6 +43,11 @@ public class HudTests
 		combo.SendMessage("Update");
 		Assert.False(combo.isComboRunning);
 		Assert.Equal("", combo.bonusText.text);
+		// The next combo starts its score afresh, whichever kind of stunt opens it.
+		combo.addBackFlip();
+		combo.stuntRegister("Jump", 2f);
+		combo.SendMessage("Update");
+		Assert.Equal("100.00 + 2.00", combo.bonusNumber.text);
 
 		combo.SendMessage("healthReceiver", 42f);
 		Assert.Equal(42, GameManager.self.playerHealth);

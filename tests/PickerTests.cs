@@ -200,7 +200,8 @@ public class PickerTests
 		Assert.True(turntable.localEulerAngles.y > 0);
 		Vector3 fromCar = GarageCamera.self.transform.position - car.position;
 		Assert.Equal(1.5f, fromCar.y, 4);
-		Assert.Equal(5, new Vector3(fromCar.x, 0, fromCar.z).magnitude, 4);
+		// From 10 units out, each frame closes a tenth of the gap to the vehicle's 5.
+		Assert.Equal(5 + 5 * 0.9f * 0.9f * 0.9f * 0.9f, new Vector3(fromCar.x, 0, fromCar.z).magnitude, 1);
 		Assert.InRange(display.sliderSpeed.value, 0.6f, 1);
 		Assert.InRange(display.sliderAccel.value, 0.5f, 0.5f);
 	}
