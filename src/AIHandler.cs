@@ -131,12 +131,12 @@ public class AIHandler : MonoBehaviour
 	
 	NavMeshHit nullHit;
 	
-	int ffc;
+	int fixedFrameCount;
 	
 	void FixedUpdate()
 	{
 		// Frame counter used to throttle the near-corner path refresh to every 7th step.
-		ffc++;
+		fixedFrameCount++;
 		// Nothing runs until a player exists, so the one-time setup below also waits for one.
 		if (Motorcycle_Controller.playerCar == null){
 			return;
@@ -194,14 +194,14 @@ public class AIHandler : MonoBehaviour
 		bool _isCornerTwo = false;
 		
 		bool _pathReady = !(NavAgent.pathPending) && NavAgent.pathStatus == NavMeshPathStatus.PathComplete;
-		int _cornerMask = ~0;
+		int _areaMask = ~0;
 		
 		lastOnMesh = onMesh;
 		onMesh = true;
 		// Only aggressive vehicles check whether they are within 1 unit of the nav mesh. Other
 		// vehicles always count as on-mesh.
 		if(aggressiveDriving){
-			onMesh = NavMesh.SamplePosition(_transform.position,out nullHit, 1, _cornerMask);
+			onMesh = NavMesh.SamplePosition(_transform.position,out nullHit, 1, _areaMask);
 		}
 		
 		// Corner 0 is the agent's own position, so the next corner to steer at is index 1 and the
@@ -238,15 +238,15 @@ public class AIHandler : MonoBehaviour
 		float _distCheck = aggressiveDriving ? (32.0f * 32.0f) : (5.0f * 5.0f);
 		
 		bool _closeToDest = _distToTarget < _distCheck;
-		bool _closeToPointPhysicsTune = _distToTarget < (5.0f * 5.0f);
-		bool _doTwiz = false;
+		bool _veryCloseToDest = _distToTarget < (5.0f * 5.0f);
+		bool _turnToFixedTarget = false;
 		if(_closeToDest){
 			if(overrideTarget != null && overrideTarget._targetController == null){
-				_doTwiz = true;
+				_turnToFixedTarget = true;
 			}
 		}
 		
-		if(_closeToDest && ffc % 7 == 0){ updateReason = reasonType.nearCorner; }
+		if(_closeToDest && fixedFrameCount % 7 == 0){ updateReason = reasonType.nearCorner; }
 		
 		// The path is recalculated only when a reason was set, and the reason is cleared first so
 		// one request means one recalculation.
@@ -284,7 +284,7 @@ public class AIHandler : MonoBehaviour
 		if(_isCornerOne && _isCornerTwo && _closeToDest){
 			float combinedW1 = 0.5f;
 			float combinedW2 = 0.5f;
-			if(_closeToPointPhysicsTune){
+			if(_veryCloseToDest){
 				combinedW1 = 0.2f;
 				combinedW2 = 0.8f;
 			} else {
@@ -341,9 +341,9 @@ public class AIHandler : MonoBehaviour
 		
 		ProcessTriggers();
 		
-		float _hardBreakooor = 0.44f;
-		float _easyBreakooor = 0.08f;
-		float _reverseTurnValue = 0.4f;
+		float _hardSteer = 0.44f;
+		float _easySteer = 0.08f;
+		float _avoidBrake = 0.4f;
 		
 		bool isBehind = obstacleBehind || obstacleBehindLeft || obstacleBehindRight;
 		bool _isForward = obastacleLeft || obstacleRight || obstacleInFront;
@@ -360,41 +360,39 @@ public class AIHandler : MonoBehaviour
 		bool _headOn = Mathf.Abs(headOnAngleSet) > 45;
 		thinksHeadOn = _headOn;
 		
-		_reverseTurnValue = _trueSpeed;
-		
-		bool beHonestLookingUsPast = false;
+		_avoidBrake = _trueSpeed;
 		
 		if(aggressiveDriving){
-			_hardBreakooor *= 2;
-			_easyBreakooor *= 2;
+			_hardSteer *= 2;
+			_easySteer *= 2;
 		}
 		
 		if(!canReverse){
 			if(obstacleInFront && !obastacleLeft && !obstacleRight){
-				WantedBrake = _reverseTurnValue;
+				WantedBrake = _avoidBrake;
 				if(_headOn){
-					WantedAngle = _hardBreakooor;
+					WantedAngle = _hardSteer;
 				}
 			} else if(obastacleLeft || obstacleRight){
 				if(obastacleLeft && !obstacleRight){
 					if(_headOn){
-						WantedAngle = _hardBreakooor;
-						WantedBrake = _reverseTurnValue;
+						WantedAngle = _hardSteer;
+						WantedBrake = _avoidBrake;
 					} else {
-						WantedBrake = _reverseTurnValue;
+						WantedBrake = _avoidBrake;
 					}
 				} else if(obstacleRight && !obastacleLeft){
 					if(_headOn){
-						WantedAngle = -_hardBreakooor;
-						WantedBrake = _reverseTurnValue;
+						WantedAngle = -_hardSteer;
+						WantedBrake = _avoidBrake;
 					} else {
-						WantedBrake = _reverseTurnValue;
+						WantedBrake = _avoidBrake;
 					}
 				}
 			} else if(obstacleBehindLeft){
-				WantedAngle += _easyBreakooor;
+				WantedAngle += _easySteer;
 			} else if(obstacleBehindRight){
-				WantedAngle += -_easyBreakooor;
+				WantedAngle += -_easySteer;
 			}
 		} else {
 			IsReversing = true;
@@ -404,17 +402,14 @@ public class AIHandler : MonoBehaviour
 			WantedAngle = reverseAngle;
 		}
 		
-		bool _doTwizzle = false;
+		bool _forceTurn = false;
 		
 		if(aggressiveDriving){
 			float curveAngleBrake = 0;
 			
-			float distTargetA = Mathf.Sqrt(_distToTarget);
 			// Distance and speed are both clamped to at least 1 before inverting, so the curve
 			// inputs stay in the range 0 to 1.
-			if(distTargetA < 1.0f){distTargetA = 1.0f;}
-			
-			float distToTarget = distTargetA;
+			float distToTarget = Mathf.Sqrt(_distToTarget);
 			if(distToTarget < 1){ distToTarget = 1; }
 			distToTarget = 1 / distToTarget;
 			
@@ -440,11 +435,11 @@ public class AIHandler : MonoBehaviour
 			
 			if(curveAngleBrake > 0){
 				WantedBrake = Mathf.Clamp(curveAngleBrake,0,0.44f);
-				if(curveAngleBrake > 0.1f || _closeToPointPhysicsTune){
-					_doTwizzle = true;
+				if(curveAngleBrake > 0.1f || _veryCloseToDest){
+					_forceTurn = true;
 				}
 				if(doBeacon){
-					Debug.Log("final value : " + WantedBrake + " " + (_closeToPointPhysicsTune ? "+HB" : string.Empty) + (_doTwiz ? "NF" : string.Empty) + "    " + WantedHandbrake);
+					Debug.Log("final value : " + WantedBrake + " " + (_veryCloseToDest ? "+HB" : string.Empty) + (_turnToFixedTarget ? "NF" : string.Empty) + "    " + WantedHandbrake);
 				}
 			}
 		} else {
@@ -461,13 +456,13 @@ public class AIHandler : MonoBehaviour
 		}
 		
 		if(aggressiveDriving && Mathf.Abs(wantedAng) > 114.0f / 360.0f){
-			_doTwizzle = true;
+			_forceTurn = true;
 		}
 		
 		if(aggressiveDriving && _myController != null){
-			if(_doTwiz || _doTwizzle){
+			if(_turnToFixedTarget || _forceTurn){
 				float distCurr = (StoredDestination - _transform.position).sqrMagnitude;
-				if(distCurr < (20.0f * 20.0f) || _doTwizzle){
+				if(distCurr < (20.0f * 20.0f) || _forceTurn){
 					float angleToDest = relativeAngleToPoint(StoredDestination);
 					if(doBeacon){
 						Debug.Log("TWIZZLING");					
