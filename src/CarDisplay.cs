@@ -81,10 +81,8 @@ public class CarDisplay : MonoBehaviour {
 
 		if(autoLoadCarID != -1)
 		{
-			int tmpCarID = autoLoadCarID;
+			currentCarID = autoLoadCarID;
 			autoLoadCarID = -1;
-		
-			currentCarID = tmpCarID;
 		}
 		
 		pendingSelection = false;
@@ -464,23 +462,23 @@ public class CarDisplay : MonoBehaviour {
 		{
 			// Steps by one and wraps at both ends: "prev" from 0 goes to the last button, "next"
 			// from the last goes to 0.
-			int tmp = currentCarID + 1;
+			int newCarID = currentCarID + 1;
 			
 			if(inString == "prev") {
-				tmp -= 2;
+				newCarID -= 2;
 			}
 			
-			if(tmp >= dragButtons.Count)
+			if(newCarID >= dragButtons.Count)
 			{
-				tmp = 0;
+				newCarID = 0;
 			}
 			
-			if(tmp < 0)
+			if(newCarID < 0)
 			{
-				tmp = dragButtons.Count - 1;
+				newCarID = dragButtons.Count - 1;
 			}
 			
-			setCar(tmp);
+			setCar(newCarID);
 		}
 
 		if(inString == "back_normal")
