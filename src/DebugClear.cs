@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class DebugClear : MonoBehaviour {
 
-	float ticking = -1;
+	float quitCountdown = -1;
 
 	public void OnClick()
 	{
 		// Once started, more clicks are ignored until the app quits.
-		if(ticking > -1)
+		if(quitCountdown > -1)
 		{
 			return;
 		}
@@ -36,16 +36,16 @@ public class DebugClear : MonoBehaviour {
 		
 		// Counts down from 4 to -1 in FixedUpdate, which is about 5 seconds of game time before
 		// quitting.
-		ticking = 4;
+		quitCountdown = 4;
 	}
 	
 	public void FixedUpdate()
 	{
-		if(ticking > -1)
+		if(quitCountdown > -1)
 		{
-			ticking -= Time.fixedDeltaTime;
+			quitCountdown -= Time.fixedDeltaTime;
 			
-			if(ticking <= -1)
+			if(quitCountdown <= -1)
 			{
 				Application.Quit();
 			}
